@@ -1,4 +1,4 @@
-namespace GalmeVik
+namespace SilentImage
 {
     using System;
     using System.Windows.Forms;
@@ -14,7 +14,6 @@ namespace GalmeVik
     using XPanderControl;
     using WizardControl;
     using VirtualListView;
-    using CalbemexVideoPlayer;
     using CalbemexData;
 
     using System.Collections.Generic;
@@ -130,10 +129,10 @@ namespace GalmeVik
             this.topNavigationPanel = new System.Windows.Forms.Panel();
             this.currentlyViewingLabel = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
-            this.mapLinkButton = new GalmeVikDialogs.MainNavigationLinkButton();
-            this.quickSearchLinkButton = new GalmeVikDialogs.MainNavigationLinkButton();
-            this.calbemexNewsLinkButton = new GalmeVikDialogs.MainNavigationLinkButton();
-            this.buckPatternLinkButton = new GalmeVikDialogs.MainNavigationLinkButton();
+            this.mapLinkButton = new SilentImageDialogs.MainNavigationLinkButton();
+            this.quickSearchLinkButton = new SilentImageDialogs.MainNavigationLinkButton();
+            this.calbemexNewsLinkButton = new SilentImageDialogs.MainNavigationLinkButton();
+            this.buckPatternLinkButton = new SilentImageDialogs.MainNavigationLinkButton();
             this.mainTabControl = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.mapPanel = new System.Windows.Forms.Panel();
@@ -151,7 +150,7 @@ namespace GalmeVik
             this.CameraLocation = new System.Windows.Forms.ToolStripButton();
             this.panel1 = new System.Windows.Forms.Panel();
             this.siteLabel = new System.Windows.Forms.Label();
-            this.horizontalSplitter = new GalmeVikUtilities.CollapsibleSplitter();
+            this.horizontalSplitter = new SilentImageUtilities.CollapsibleSplitter();
             this.siteSearchMenu = new System.Windows.Forms.Panel();
             this.logoPanel = new System.Windows.Forms.Panel();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
@@ -178,7 +177,7 @@ namespace GalmeVik
             this.nameHeader = new System.Windows.Forms.ColumnHeader();
             this.imageCountHeader = new System.Windows.Forms.ColumnHeader();
             this.locListViewImgList = new System.Windows.Forms.ImageList(this.components);
-            this.verticalSplitter = new GalmeVikUtilities.CollapsibleSplitter();
+            this.verticalSplitter = new SilentImageUtilities.CollapsibleSplitter();
             this.taskPane = new XPanderControl.XPanderList();
             this.cfCardTasks = new XPanderControl.XPander();
             this.checkFreeSpaceLink = new System.Windows.Forms.LinkLabel();
@@ -1232,7 +1231,7 @@ namespace GalmeVik
             this.horizontalSplitter.TabIndex = 1;
             this.horizontalSplitter.TabStop = false;
             this.horizontalSplitter.UseAnimations = false;
-            this.horizontalSplitter.VisualStyle = GalmeVikUtilities.CollapsibleSplitterVisualStyles.ExplorerBar;
+            this.horizontalSplitter.VisualStyle = SilentImageUtilities.CollapsibleSplitterVisualStyles.ExplorerBar;
             // 
             // siteSearchMenu
             // 
@@ -1476,7 +1475,7 @@ namespace GalmeVik
             this.verticalSplitter.TabIndex = 3;
             this.verticalSplitter.TabStop = false;
             this.verticalSplitter.UseAnimations = false;
-            this.verticalSplitter.VisualStyle = GalmeVikUtilities.CollapsibleSplitterVisualStyles.ExplorerBar;
+            this.verticalSplitter.VisualStyle = SilentImageUtilities.CollapsibleSplitterVisualStyles.ExplorerBar;
             // 
             // taskPane
             // 

@@ -1,0 +1,1 @@
+namespace Microsoft.Deployment.WindowsInstaller { public class ProductInstallation{} public enum UserContexts{} public class Installer{} public enum InstallState{} }

@@ -1,0 +1,1 @@
+namespace Microsoft.JScript { public class GlobalObject{} }

@@ -1,0 +1,1 @@
+namespace System.Data.SqlServerCe { public class SqlCeConnection : IDisposable { public SqlCeConnection(string s){} public void Dispose(){} } }
