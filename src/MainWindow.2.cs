@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 using SilentImageUtilities;
+using System.Security;
 using System.Security.Cryptography;
 using SilentImageDialogs;
 using System.Threading.Tasks;

@@ -1,3 +1,0 @@
-// TEMPORARY placeholder (site helper): delete each type here once the real one exists.
-namespace SilentImageUtilities { public class CollapsibleSplitter : System.Windows.Forms.Splitter {} public enum CollapsibleSplitterVisualStyles {ExplorerBar} public partial class GlobalFunctions{} public class UserPrefs{} public class Location{} public class MapViewConstants{} public enum MapViewVersion{} public class DownloadManager{} public class GUIGlobalFunctions{} public class BorderlessToolStripSystemRenderer : System.Windows.Forms.ToolStripSystemRenderer{} }
-namespace SilentImageDialogs { public partial class SiteController{} }

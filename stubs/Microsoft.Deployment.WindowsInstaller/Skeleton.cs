@@ -1,1 +1,0 @@
-namespace Microsoft.Deployment.WindowsInstaller { public class ProductInstallation{} public enum UserContexts{} public class Installer{} public enum InstallState{} }

@@ -1,1 +1,0 @@
-namespace Microsoft.Web.WebView2.Core { public class CoreWebView2WebMessageReceivedEventArgs : System.EventArgs{} public class CoreWebView2NavigationCompletedEventArgs : System.EventArgs{} public class CoreWebView2InitializationCompletedEventArgs : System.EventArgs{} public enum CoreWebView2HostResourceAccessKind{} public class CoreWebView2{} }

@@ -1,1 +1,0 @@
-namespace System.Data.SqlServerCe { public class SqlCeConnection : IDisposable { public SqlCeConnection(string s){} public void Dispose(){} } }

@@ -1,2 +1,0 @@
-namespace VirtualListView { class X{} }
-namespace OwnerDataListView { public class Win32Structs{} public struct POINT{} public struct LVITEM{} public enum LVFINDINFOFlags{} }
