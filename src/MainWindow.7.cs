@@ -390,7 +390,7 @@ namespace SilentImage
         {
             string cfPath;
             string cfImagesPath;
-            if (GlobalFunctions.DetectCFCard(out cfPath, out cfImagesPath, false, false))
+            if (GlobalFunctions.DetectCFCard(out cfPath, out cfImagesPath, true, false))
             {
                 if (DialogResult.Yes == MessageBox.Show(string.Format(CultureInfo.CurrentCulture,
                     "WARNING: Formatting your memory card will remove ALL data from the card.\n\nDrive: {0}\nVolume Label: {1}\n\nDo you want to continue?",
@@ -412,7 +412,7 @@ namespace SilentImage
         {
             string cfPath;
             string cfImagesPath;
-            if (GlobalFunctions.DetectCFCard(out cfPath, out cfImagesPath, false, false))
+            if (GlobalFunctions.DetectCFCard(out cfPath, out cfImagesPath, true, false))
             {
                 DriveInfo drive = new DriveInfo(Path.GetFullPath(cfPath));
                 MessageBox.Show(string.Format(CultureInfo.CurrentCulture, "Free space on the memory card: {0:N1} MB of {1:N1} MB",

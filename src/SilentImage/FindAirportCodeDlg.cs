@@ -55,10 +55,22 @@ namespace SilentImage
         private void findButton_Click(object sender, EventArgs e)
         {
             this.resultsListView.Items.Clear();
+
+            // The airport list is in the weather database, opened through the Jet OLE DB
+            // provider, which only Windows has. Elsewhere (Mono) an OleDbConnection cannot even be
+            // made, and the half-made one throws again from its finalizer, which would end the
+            // program; so no WeatherDataAccess is made there.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                MessageBox.Show(this,
+                    "The airport codes could not be looked up.\n\nThe weather database needs the Microsoft Jet OLE DB provider, which is only available on Windows.",
+                    MapViewConstants.APPNAME, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
             DataSet codes;
 #pragma warning disable CA1031 // Do not catch general exception types
-            // The airport list is in the weather database, which needs the Jet OLE DB provider;
-            // where it cannot be opened the user is told and the dialog stays usable.
+            // A missing provider or database is reported and the dialog stays usable.
             try
             {
                 Cursor.Current = Cursors.WaitCursor;

@@ -67,14 +67,14 @@ namespace SilentImageDialogs
             // 
             this.messageLabel.Location = new System.Drawing.Point(52, 12);
             this.messageLabel.Name = "messageLabel";
-            this.messageLabel.Size = new System.Drawing.Size(300, 64);
+            this.messageLabel.Size = new System.Drawing.Size(300, 96);
             this.messageLabel.TabIndex = 1;
             this.messageLabel.Text = "Loading a new map removes every camera marker from the current map. The camera locations and their pictures are kept, and the markers can be placed again on the new map.\n\nDo you want to load a new map?";
             // 
             // aerialMapsLinkLabel
             // 
             this.aerialMapsLinkLabel.AutoSize = true;
-            this.aerialMapsLinkLabel.Location = new System.Drawing.Point(52, 88);
+            this.aerialMapsLinkLabel.Location = new System.Drawing.Point(52, 114);
             this.aerialMapsLinkLabel.Name = "aerialMapsLinkLabel";
             this.aerialMapsLinkLabel.TabIndex = 2;
             this.aerialMapsLinkLabel.TabStop = true;
@@ -87,7 +87,7 @@ namespace SilentImageDialogs
             // 
             // LoadMapConfirmationDialog
             // 
-            this.ClientSize = new System.Drawing.Size(360, 162);
+            this.ClientSize = new System.Drawing.Size(360, 188);
             this.Controls.Add(this.aerialMapsLinkLabel);
             this.Controls.Add(this.messageLabel);
             this.Controls.Add(this.warningPictureBox);

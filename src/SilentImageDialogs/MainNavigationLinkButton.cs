@@ -29,7 +29,7 @@ namespace SilentImageDialogs
         public MainNavigationLinkButton()
         {
             // The main window's designer gives the buttons a transparent background.
-            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.ResizeRedraw, true);
             InitializeComponent();
             this.ApplySelection();
         }
@@ -48,6 +48,7 @@ namespace SilentImageDialogs
             set
             {
                 this.linkLabel.Text = value;
+                this.PerformLayout();
             }
         }
 
@@ -94,26 +95,51 @@ namespace SilentImageDialogs
             }
         }
 
+        /// <summary>
+        /// Keeps the link centred in the button.
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            this.linkLabel.Location = new Point(
+                Math.Max(0, (this.ClientSize.Width - this.linkLabel.Width) / 2),
+                Math.Max(0, (this.ClientSize.Height - this.linkLabel.Height) / 2));
+        }
+
+        /// <summary>
+        /// Draws the selected button as a light tab with a border.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (this.selected)
+            {
+                Rectangle tab = this.ClientRectangle;
+                e.Graphics.FillRectangle(SystemBrushes.Window, tab);
+                tab.Width -= 1;
+                tab.Height -= 1;
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, tab);
+            }
+            base.OnPaint(e);
+        }
+
         private void ApplySelection()
         {
             if (this.selected)
             {
                 this.linkLabel.Font = new Font(this.Font, FontStyle.Bold);
-                this.linkLabel.BackColor = SystemColors.Window;
                 this.linkLabel.LinkColor = SystemColors.ControlText;
                 this.linkLabel.ActiveLinkColor = SystemColors.ControlText;
                 this.linkLabel.LinkBehavior = LinkBehavior.NeverUnderline;
-                this.linkLabel.BorderStyle = BorderStyle.FixedSingle;
             }
             else
             {
                 this.linkLabel.Font = this.Font;
-                this.linkLabel.BackColor = Color.Transparent;
                 this.linkLabel.LinkColor = Color.FromArgb(0, 0, 255);
                 this.linkLabel.ActiveLinkColor = Color.Red;
                 this.linkLabel.LinkBehavior = LinkBehavior.HoverUnderline;
-                this.linkLabel.BorderStyle = BorderStyle.None;
             }
+            this.PerformLayout();
+            this.Invalidate(true);
         }
 
         #endregion
@@ -127,13 +153,12 @@ namespace SilentImageDialogs
             // 
             // linkLabel
             // 
-            this.linkLabel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.linkLabel.AutoSize = true;
+            this.linkLabel.BackColor = System.Drawing.Color.Transparent;
             this.linkLabel.Location = new System.Drawing.Point(0, 0);
             this.linkLabel.Name = "linkLabel";
-            this.linkLabel.Size = new System.Drawing.Size(100, 27);
             this.linkLabel.TabIndex = 0;
             this.linkLabel.TabStop = true;
-            this.linkLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.linkLabel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel_LinkClicked);
             // 
             // MainNavigationLinkButton

@@ -254,6 +254,8 @@ namespace SilentImageDialogs
             this.Name = "ProgressDialog";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            // A caption from the start: without one the window is sized without a title bar.
+            this.Text = "Please Wait";
             this.ResumeLayout(false);
         }
 

@@ -21,6 +21,10 @@ namespace SilentImageDialogs
 
         #endregion
 
+        // Which options the dialog offers (Visible cannot tell once the dialog is closed).
+        private bool offerOnlineSite;
+        private bool offerCopySiteMap;
+
         /// <summary>
         /// Builds the dialog. webConnected offers the online map; rename asks only for the new
         /// name of the current site.
@@ -28,6 +32,9 @@ namespace SilentImageDialogs
         public newSiteDlg(bool webConnected, bool rename)
         {
             InitializeComponent();
+
+            this.offerOnlineSite = webConnected && !rename;
+            this.offerCopySiteMap = !rename;
 
             int removedHeight = 0;
             if (rename)
@@ -92,7 +99,7 @@ namespace SilentImageDialogs
         {
             get
             {
-                return this.onlineSiteCheckBox.Visible && this.onlineSiteCheckBox.Checked;
+                return this.offerOnlineSite && this.onlineSiteCheckBox.Checked;
             }
         }
 
@@ -103,7 +110,7 @@ namespace SilentImageDialogs
         {
             get
             {
-                return this.copySiteMapCheckBox.Visible && this.copySiteMapCheckBox.Checked && this.copyFromComboBox.SelectedItem != null;
+                return this.offerCopySiteMap && this.copySiteMapCheckBox.Checked && this.copyFromComboBox.SelectedItem != null;
             }
         }
 

@@ -51,6 +51,17 @@ namespace SilentImageUtilities
             this.AnimationStep = 20;
         }
 
+        /// <summary>
+        /// Thick enough for the grip: 8 pixels.
+        /// </summary>
+        protected override Size DefaultSize
+        {
+            get
+            {
+                return new Size(8, 8);
+            }
+        }
+
         #region Properties
 
         /// <summary>
