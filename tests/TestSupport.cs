@@ -18,6 +18,14 @@ namespace MapView.Tests
     {
         private static SilentImage.MainWindow window;
 
+        /// <summary>
+        /// The status bar's site, location and image counts, and the site and location lists, as
+        /// the first start left them (other tests add sites and locations later).
+        /// </summary>
+        public static string[] StartStatus;
+        public static string[] StartSites;
+        public static string[] StartLocations;
+
         public static string ImagesPath
         {
             get { return (string)Field("calbemexImgPath"); }
@@ -41,6 +49,15 @@ namespace MapView.Tests
                     window = new SilentImage.MainWindow();
                     window.Show();
                     Application.DoEvents();
+                    StatusBar statusBar = Control<StatusBar>("statusBar");
+                    for (int i = 0; i < 200 && !statusBar.Panels[3].Text.StartsWith("Images:  ", StringComparison.Ordinal); i++)
+                    {
+                        System.Threading.Thread.Sleep(20);
+                        Application.DoEvents();
+                    }
+                    StartStatus = new[] { statusBar.Panels[1].Text, statusBar.Panels[2].Text, statusBar.Panels[3].Text };
+                    StartSites = Control<ComboBox>("siteComboBox").Items.Cast<object>().Select(o => o.ToString()).ToArray();
+                    StartLocations = Control<ListView>("cameraLocationList").Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
                 }
                 return window;
             }
@@ -137,7 +154,10 @@ namespace MapView.Tests
                     continue;
                 }
                 this.seen.Add(form);
-                this.Texts.Add(form.Text + ": " + string.Join(" ", Find<Label>(form).Select(l => l.Text)));
+                // Mono's message box draws its text itself and keeps it in msgbox_text.
+                FieldInfo messageText = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                string message = messageText != null ? (string)messageText.GetValue(form) : string.Join(" ", Find<Label>(form).Select(l => l.Text));
+                this.Texts.Add(form.Text + ": " + message);
                 if (this.answers.Count > 0)
                 {
                     this.answers.Dequeue()(form);

@@ -58,7 +58,7 @@ namespace CalbemexData
         #region Tables
 
         /// <summary>Gets the Site table.</summary>
-        public SiteDataTable Site { get; private set; }
+        public new SiteDataTable Site { get; private set; }
 
         /// <summary>Gets the Location table.</summary>
         public LocationDataTable Location { get; private set; }
