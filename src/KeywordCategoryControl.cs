@@ -172,7 +172,8 @@ namespace SilentImage
 							locationLink.AutoSize = false;
 							locationLink.AutoEllipsis = true;
 							locationLink.Dock = DockStyle.Fill;
-							locationLink.Height = 13;
+							// The height follows the font: a fixed 13 pixels hides the text of a taller font.
+							locationLink.Height = locationLink.PreferredHeight;
 							locationLink.Margin = new Padding(locationLink.Margin.Left + 8, locationLink.Margin.Top, locationLink.Margin.Right, locationLink.Margin.Bottom);
 							locationLink.Text = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", location.location_name, this.countsByLocationId[location.location_id]);
 
@@ -199,7 +200,7 @@ namespace SilentImage
 					siteLink.AutoSize = false;
 					siteLink.AutoEllipsis = true;
 					siteLink.Dock = DockStyle.Fill;
-					siteLink.Height = 13;
+					siteLink.Height = siteLink.PreferredHeight;
 					siteLink.Text = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", site.site_name, sitePicCount);
 					siteLink.Tag = site.site_id;
 					siteLink.Click += new EventHandler(siteLinkLabel_Click);

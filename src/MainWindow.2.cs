@@ -772,6 +772,8 @@ namespace SilentImage
             addCamTag = false;
             SelectBtn.Checked = true;
             CameraLocation.Checked = false;
+            placeCameraMarkerButton.Checked = false;
+            placeCameraMarkerMenuItem.Checked = false;
             addLocationButton.Enabled = true;
 
             // The outgoing site's splitter and selection must be captured and written before

@@ -992,6 +992,8 @@ namespace SilentImage
             // addCamTag.
             SelectBtn.Checked = !(addCamTag);
             CameraLocation.Checked = addCamTag;
+            placeCameraMarkerButton.Checked = addCamTag;
+            placeCameraMarkerMenuItem.Checked = addCamTag;
 
             if (button == loadMapToolbarButton)
             {                
@@ -1016,6 +1018,8 @@ namespace SilentImage
                 addCamTag = !addCamTag;
                 placeCameraMarkerButton.Checked = addCamTag;
                 placeCameraMarkerMenuItem.Checked = addCamTag;
+                SelectBtn.Checked = !(addCamTag);
+                CameraLocation.Checked = addCamTag;
             }
         }
         #endregion

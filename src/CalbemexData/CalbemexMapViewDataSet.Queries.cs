@@ -119,34 +119,29 @@ namespace CalbemexData
         }
 
         /// <summary>
-        /// Places a location on the online map: stores its name, position and marker (type, the
-        /// type's image, size, lock flag 1/0).
+        /// Places a location on the online map: stores its position and marker (type, the type's
+        /// image, size, lock flag 1/0). The name is the page's name for the marker; the location
+        /// keeps its own, which is its folder's (RenameLocation renames it with the folder), so a
+        /// marker the page still calls by another name cannot part a row from its folder.
         /// </summary>
         public void UpdateLocationOnlineDetails(string locationId, string name, double latitude, double longitude, int markerTypeId, short markerSize, byte lockInd)
         {
             string markerImage = GetMarkerImage(markerTypeId);
-            List<SqlCeParameter> parameters = new List<SqlCeParameter>();
-            parameters.Add(Parameter("@latitude", latitude));
-            parameters.Add(Parameter("@longitude", longitude));
-            parameters.Add(Parameter("@marker_type_id", markerTypeId));
-            parameters.Add(Parameter("@marker_image", markerImage));
-            parameters.Add(Parameter("@marker_size", (int)markerSize));
-            parameters.Add(Parameter("@lock_ind", (int)lockInd));
-            parameters.Add(Parameter("@location_id", locationId));
-            string sql = "UPDATE Location SET latitude = @latitude, longitude = @longitude, marker_type_id = @marker_type_id, " +
-                "marker_image = @marker_image, marker_size = @marker_size, lock_ind = @lock_ind";
-            if (!string.IsNullOrEmpty(name))
-            {
-                sql += ", location_name = @location_name";
-                parameters.Add(Parameter("@location_name", name));
-            }
-
-            ExecuteNonQuery(sql + " WHERE location_id = @location_id", parameters.ToArray());
+            ExecuteNonQuery(
+                "UPDATE Location SET latitude = @latitude, longitude = @longitude, marker_type_id = @marker_type_id, " +
+                "marker_image = @marker_image, marker_size = @marker_size, lock_ind = @lock_ind WHERE location_id = @location_id",
+                Parameter("@latitude", latitude),
+                Parameter("@longitude", longitude),
+                Parameter("@marker_type_id", markerTypeId),
+                Parameter("@marker_image", markerImage),
+                Parameter("@marker_size", (int)markerSize),
+                Parameter("@lock_ind", (int)lockInd),
+                Parameter("@location_id", locationId));
 
             LocationRow row = this.Location.FindBylocation_id(locationId);
             if (row != null)
             {
-                SetOnlineDetails(row, name, latitude, longitude, markerTypeId, markerImage, markerSize, lockInd);
+                SetOnlineDetails(row, null, latitude, longitude, markerTypeId, markerImage, markerSize, lockInd);
                 row.AcceptChanges();
             }
         }

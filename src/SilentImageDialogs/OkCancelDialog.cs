@@ -37,6 +37,21 @@ namespace SilentImageDialogs
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Lets go of the message boxes shown over the dialog once it closes.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // Mono keeps each message box shown over this dialog as an owned form. When the dialog
+            // is not disposed, the message box's finalizer lays this dialog out again at program
+            // exit, after its fonts are finalized, and the program ends with an error.
+            foreach (Form owned in this.OwnedForms)
+            {
+                owned.Owner = null;
+            }
+            base.OnFormClosed(e);
+        }
+
         #region Windows Form Designer generated code
 
         private void InitializeComponent()

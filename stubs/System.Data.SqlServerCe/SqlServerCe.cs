@@ -652,10 +652,10 @@ namespace System.Data.SqlServerCe
         public override int RecordsAffected => this.inner.RecordsAffected;
 
         /// <inheritdoc/>
-        public override object this[int ordinal] => this.inner[ordinal];
+        public override object this[int ordinal] => this.GetValue(ordinal);
 
         /// <inheritdoc/>
-        public override object this[string name] => this.inner[name];
+        public override object this[string name] => this.GetValue(this.inner.GetOrdinal(name));
 
         /// <inheritdoc/>
         public override bool GetBoolean(int ordinal) => this.inner.GetBoolean(ordinal);
@@ -687,8 +687,15 @@ namespace System.Data.SqlServerCe
         /// <inheritdoc/>
         public override IEnumerator GetEnumerator() => this.inner.GetEnumerator();
 
-        /// <inheritdoc/>
-        public override Type GetFieldType(int ordinal) => this.inner.GetFieldType(ordinal);
+        /// <summary>
+        /// The column's type; REAL columns are double, as SQL Server Compact's float is (Mono.Data.Sqlite
+        /// gives them as float).
+        /// </summary>
+        public override Type GetFieldType(int ordinal)
+        {
+            Type type = this.inner.GetFieldType(ordinal);
+            return type == typeof(float) ? typeof(double) : type;
+        }
 
         /// <inheritdoc/>
         public override float GetFloat(int ordinal) => this.inner.GetFloat(ordinal);
@@ -717,11 +724,29 @@ namespace System.Data.SqlServerCe
         /// <inheritdoc/>
         public override string GetString(int ordinal) => this.inner.GetString(ordinal);
 
-        /// <inheritdoc/>
-        public override object GetValue(int ordinal) => this.inner.GetValue(ordinal);
+        /// <summary>
+        /// The column's value; a REAL value comes whole as a double (Mono.Data.Sqlite would give it as
+        /// a float, cutting it to 7 digits).
+        /// </summary>
+        public override object GetValue(int ordinal)
+        {
+            if (this.inner.GetFieldType(ordinal) == typeof(float) && !this.inner.IsDBNull(ordinal))
+            {
+                return this.inner.GetDouble(ordinal);
+            }
+            return this.inner.GetValue(ordinal);
+        }
 
         /// <inheritdoc/>
-        public override int GetValues(object[] values) => this.inner.GetValues(values);
+        public override int GetValues(object[] values)
+        {
+            int count = Math.Min(values.Length, this.inner.FieldCount);
+            for (int i = 0; i < count; i++)
+            {
+                values[i] = this.GetValue(i);
+            }
+            return count;
+        }
 
         /// <inheritdoc/>
         public override bool IsDBNull(int ordinal) => this.inner.IsDBNull(ordinal);
