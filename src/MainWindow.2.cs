@@ -907,7 +907,12 @@ namespace SilentImage
                     if (System.IO.File.Exists(mapPath))
                     {
                         //Associate the image with the picture box
-                        mapPicBox.Image = System.Drawing.Image.FromFile(mapPath);
+                        // Mono's libgdiplus draws 24-bit pictures (such as JPEG maps) on the
+                        // screen as black; a 32-bit copy draws, and leaves the file free.
+                        using (Image fileImage = System.Drawing.Image.FromFile(mapPath))
+                        {
+                            mapPicBox.Image = new Bitmap(fileImage);
+                        }
                     }
 
                     mapPicBox.Show();

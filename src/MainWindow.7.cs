@@ -493,7 +493,16 @@ namespace SilentImage
             string guide = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Help", "UserGuide.html");
             try
             {
-                Process.Start(guide);
+                // Mono 6.6 and later no longer hand a document to the desktop's handler on Linux
+                // (mono/mono#19836), so there the guide goes to xdg-open itself.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    Process.Start("xdg-open", "\"" + guide + "\"");
+                }
+                else
+                {
+                    Process.Start(guide);
+                }
             }
             catch (System.ComponentModel.Win32Exception ex)
             {

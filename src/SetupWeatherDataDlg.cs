@@ -42,7 +42,9 @@ namespace SilentImage
         {
             get
             {
-                return this.startDateControl.Text;
+                // Mono's picker has no text once the closed dialog's window is gone, so the
+                // short-format text is made from the picked value.
+                return this.startDateControl.Value.ToString("d", System.Globalization.CultureInfo.CurrentCulture);
             }
             set
             {

@@ -183,13 +183,18 @@ namespace SilentImageDialogs
         }
 
         /// <summary>
-        /// The window is hidden, not closed, so the one instance stays usable.
+        /// Closing the window by its title bar cancels like the Cancel button; the window itself
+        /// stays, so the one instance remains usable.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
+                if (this.cancelButton.Enabled)
+                {
+                    this.cancelButton.PerformClick();
+                }
             }
             base.OnFormClosing(e);
         }
@@ -243,7 +248,6 @@ namespace SilentImageDialogs
             // ProgressDialog
             // 
             this.ClientSize = new System.Drawing.Size(360, 121);
-            this.ControlBox = false;
             this.Controls.Add(this.cancelButton);
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.stepLabel);
@@ -254,7 +258,6 @@ namespace SilentImageDialogs
             this.Name = "ProgressDialog";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-            // A caption from the start: without one the window is sized without a title bar.
             this.Text = "Please Wait";
             this.ResumeLayout(false);
         }
