@@ -41,8 +41,6 @@ namespace SilentImage
 
 		public delegate void AddErrorMessageCallback(string msg);
 
-		public delegate DialogResult ShowMessageCallback(string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton);
-
 		#endregion
 
 		#region form objects
@@ -582,8 +580,8 @@ namespace SilentImage
 				{
 					formatCard = false;
 					// Button2 (No) is the default, so pressing Enter does not erase the card.
-					if (DialogResult.Yes == (DialogResult)Invoke(new ShowMessageCallback(this.ShowMessage), new object[] { "Errors encountered while loading new images. Do you still want to erase the memory card?",
-						MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2 }))
+					if (DialogResult.Yes == MessageBox.Show("Errors encountered while loading new images. Do you still want to erase the memory card?",
+						MapViewConstants.APPNAME, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2))
 					{
 						formatCard = true;
 					}
@@ -594,13 +592,14 @@ namespace SilentImage
 					// The first three characters are taken as the drive root, for example "E:\",
 					// and the first two as the drive name, "E:".
 					source = source.Substring(0, 3);
-                    DialogResult result = (DialogResult)Invoke(new ShowMessageCallback(this.ShowMessage), new object[] {
+                    DialogResult result = MessageBox.Show(
                         string.Format(CultureInfo.CurrentCulture,
                         "WARNING: Erasing your memory card will remove ALL data from the card.\n" +
                         "\nDrive: {0}\nVolume Label: {1}" + "\n\nDo you want to continue?", source.Substring(0, 2), GlobalFunctions.GetVolumeLabel(source)),
+                        MapViewConstants.APPNAME,
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Warning,
-                        MessageBoxDefaultButton.Button2 });
+                        MessageBoxDefaultButton.Button2);
 
                     // are you sure about erasing the card?
                     if (result == DialogResult.Yes)
@@ -621,7 +620,7 @@ namespace SilentImage
 						}
 						else
 						{
-							Invoke(new ShowMessageCallback(this.ShowMessage), new object[] { "Drive is not removable media. Card cannot be erased.", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1 });
+							MessageBox.Show("Drive is not removable media. Card cannot be erased.", MapViewConstants.APPNAME, MessageBoxButtons.OK, MessageBoxIcon.Stop);
 						}
 					}
 				}
@@ -665,15 +664,6 @@ namespace SilentImage
 			ds.Image_Keyword_Chosen_Value.Clear();
 			ds.Image_Keyword.Clear();
 			ds.Image.Clear();
-		}
-
-		/// <summary>
-		/// Shows a message box on the wizard's thread for the import thread (Mono's windowing
-		/// breaks when a second thread runs a dialog of its own).
-		/// </summary>
-		private DialogResult ShowMessage(string text, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
-		{
-			return MessageBox.Show(text, MapViewConstants.APPNAME, buttons, icon, defaultButton);
 		}
 
 		private void AddErrorMessage(string msg)
