@@ -12,9 +12,9 @@ namespace SilentImageDialogs
         #region Controls
 
         private System.Windows.Forms.Label nameLabel;
-        private System.Windows.Forms.TextBox nameTextBox;
+        protected System.Windows.Forms.TextBox nameTextBox;
         private System.Windows.Forms.Label descLabel;
-        private System.Windows.Forms.TextBox descTextBox;
+        protected System.Windows.Forms.TextBox descTextBox;
 
         #endregion
 
@@ -50,13 +50,21 @@ namespace SilentImageDialogs
 
         private void OkButton_Click(object sender, EventArgs e)
         {
-            // An empty name is let through: the caller then adds nothing.
-            if (!FolderNameCheck.IsValid(this, this.GetName(), "location"))
+            if (!this.IsNameAccepted())
             {
                 this.nameTextBox.Focus();
                 return;
             }
             this.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// An empty name is let through (the caller then adds nothing); a name a folder cannot have
+        /// is refused with a message.
+        /// </summary>
+        protected virtual bool IsNameAccepted()
+        {
+            return FolderNameCheck.IsValid(this, this.GetName(), "location");
         }
 
         #endregion
