@@ -42,19 +42,24 @@ namespace SilentImage
         /// </summary>
         private void currentSiteMenu_Popup(object sender, System.EventArgs e)
         {
-            currentSiteMenu.MenuItems.Clear();
-            foreach (object siteName in siteComboBox.Items)
-            {
-                MenuItem item = new MenuItem(siteName.ToString(), new EventHandler(currentSiteMenuItem_Click));
-                item.RadioCheck = true;
-                item.Checked = siteName.ToString() == currentSite;
-                currentSiteMenu.MenuItems.Add(item);
-            }
+            ListComboBoxItems(currentSiteMenu, siteComboBox, currentSite);
         }
 
-        private void currentSiteMenuItem_Click(object sender, System.EventArgs e)
+        /// <summary>
+        /// Fills a menu with the combo box's entries, the current one checked; choosing an entry
+        /// selects it in the combo box, whose own handler then acts on it.
+        /// </summary>
+        private static void ListComboBoxItems(MenuItem menu, ComboBox comboBox, string current)
         {
-            siteComboBox.SelectedItem = ((MenuItem)sender).Text;
+            menu.MenuItems.Clear();
+            foreach (object entry in comboBox.Items)
+            {
+                string text = entry.ToString();
+                MenuItem item = new MenuItem(text, delegate { comboBox.SelectedItem = text; });
+                item.RadioCheck = true;
+                item.Checked = text == current;
+                menu.MenuItems.Add(item);
+            }
         }
 
         /// <summary>
@@ -135,19 +140,7 @@ namespace SilentImage
         /// </summary>
         private void currentLocationMenu_Popup(object sender, System.EventArgs e)
         {
-            currentLocationMenu.MenuItems.Clear();
-            foreach (object locationName in locationComboBox.Items)
-            {
-                MenuItem item = new MenuItem(locationName.ToString(), new EventHandler(currentLocationMenuItem_Click));
-                item.RadioCheck = true;
-                item.Checked = locationName.ToString() == selectedLocation;
-                currentLocationMenu.MenuItems.Add(item);
-            }
-        }
-
-        private void currentLocationMenuItem_Click(object sender, System.EventArgs e)
-        {
-            locationComboBox.SelectedItem = ((MenuItem)sender).Text;
+            ListComboBoxItems(currentLocationMenu, locationComboBox, selectedLocation);
         }
 
         private void menuItem13_Popup(object sender, System.EventArgs e)
