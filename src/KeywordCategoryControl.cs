@@ -143,7 +143,8 @@ namespace SilentImage
 
 				for (int i = 0; i < this.locationsTableLayoutPanel.RowCount; i++)
 				{
-					this.locationsTableLayoutPanel.RowStyles.Add(new RowStyle());
+					// Each row is as tall as a line of text in the table's font: a lower link draws no text.
+					this.locationsTableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, TextRenderer.MeasureText("Ag", this.locationsTableLayoutPanel.Font).Height));
 				}
 
 				int rowIndex = 0;
@@ -172,8 +173,7 @@ namespace SilentImage
 							locationLink.AutoSize = false;
 							locationLink.AutoEllipsis = true;
 							locationLink.Dock = DockStyle.Fill;
-							// The height follows the font: a fixed 13 pixels hides the text of a taller font.
-							locationLink.Height = locationLink.PreferredHeight;
+							locationLink.Height = 13;
 							locationLink.Margin = new Padding(locationLink.Margin.Left + 8, locationLink.Margin.Top, locationLink.Margin.Right, locationLink.Margin.Bottom);
 							locationLink.Text = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", location.location_name, this.countsByLocationId[location.location_id]);
 
@@ -200,7 +200,7 @@ namespace SilentImage
 					siteLink.AutoSize = false;
 					siteLink.AutoEllipsis = true;
 					siteLink.Dock = DockStyle.Fill;
-					siteLink.Height = siteLink.PreferredHeight;
+					siteLink.Height = 13;
 					siteLink.Text = string.Format(CultureInfo.CurrentCulture, "{0} ({1})", site.site_name, sitePicCount);
 					siteLink.Tag = site.site_id;
 					siteLink.Click += new EventHandler(siteLinkLabel_Click);

@@ -37,6 +37,8 @@ namespace MapView.Tests
             {
                 if (window == null)
                 {
+                    Application.EnableVisualStyles();
+                    Application.SetCompatibleTextRenderingDefault(false);
                     string dataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Calbemex");
                     AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
                     SilentImage.Properties.Settings.Default["DatabaseConnectionString"] = SilentImage.Properties.Settings.Default["RunTimeDatabaseConnectionString"];

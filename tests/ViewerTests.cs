@@ -179,8 +179,9 @@ namespace MapView.Tests
             TableLayoutPanel breakdown = Get<TableLayoutPanel>(value, "locationsTableLayoutPanel");
             Assert.True(breakdown.Visible);
             Assert.Equal(new[] { "I7 Hit Site (2)", "I7 Hit Cam (2)" }, breakdown.Controls.Cast<Control>().OrderBy(c => breakdown.GetRow(c)).Select(c => c.Text));
-            // Each link is as tall as its text, or the text is not drawn.
-            Assert.All(breakdown.Controls.Cast<Control>(), link => Assert.True(link.Height >= TextRenderer.MeasureText(link.Text, link.Font).Height, link.Text));
+            // Each link is as tall as its text, or the text is not drawn, and the control shows all rows.
+            Assert.All(breakdown.Controls.Cast<Control>(), link => Assert.True(link.Height >= TextRenderer.MeasureText(link.Text, link.Font).Height && link.Bottom <= breakdown.Height, link.Text));
+            Assert.True(value.Height >= breakdown.Bottom);
 
             Invoke(value, "locationLinkLabel_Click", breakdown.Controls[0], EventArgs.Empty);
             ImageViewer viewer = Open<QuickSearchViewer>("Quick Search - Camera Location: I7 Hit Cam");
