@@ -148,15 +148,37 @@ namespace MapView.Tests
             }
             finally
             {
-                if (App.ImagesPath != original)
-                {
-                    // Leave the shared program on its own images folder for the other tests.
-                    typeof(SilentImage.MainWindow).GetField("calbemexImgPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(App.Window, original);
-                    UserPrefs.GetInstance().Set("CALBEMEXIMAGESPATH", original);
-                    UserPrefs.GetInstance().Set("CURRENTSITE", "My Site");
-                    App.Call("MainWindow_Load", null, EventArgs.Empty);
-                }
+                LeaveOn(original, elsewhere);
+            }
+        }
+
+        [Fact]
+        public void ImageFoldersSwitchesToTheChosenFolderAndStartAsksForAMissingOne()
+        {
+            string original = App.ImagesPath;
+            string elsewhere = Path.Combine(Path.GetTempPath(), "i13-images-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(elsewhere + "/I13 Site/Camera Location 1");
+            File.Create(elsewhere + "/I13 Site/I13 Site.ini").Close();
+            try
+            {
+                // Tools > Image Folders shows the current folder as found, and switches to the chosen one.
+                string said = ChooseImagesFolder("changeImageDirectoryMenuItem_Click", elsewhere);
+                Assert.StartsWith("Image Folders: ", said);
+                Assert.Contains(original, said);
+                Assert.Equal(elsewhere + "\\", App.ImagesPath);
+                Assert.Equal(new[] { "I13 Site" }, SiteNames());
+
+                // A start whose stored folder is gone says so and takes the folder chosen instead.
                 Directory.Delete(elsewhere, true);
+                said = ChooseImagesFolder("MainWindow_Load", original.TrimEnd('\\', '/'));
+                Assert.StartsWith("Find Image Folder: ", said);
+                Assert.Contains("could not be found", said);
+                Assert.Equal(original, App.ImagesPath);
+                Assert.Contains("My Site", SiteNames());
+            }
+            finally
+            {
+                LeaveOn(original, elsewhere);
             }
         }
 
@@ -315,7 +337,11 @@ namespace MapView.Tests
         }
 
         // Site > Change Image Folder, choosing folder.
-        private static void MoveCurrentSiteTo(string folder)
+        private static void MoveCurrentSiteTo(string folder) =>
+            Assert.StartsWith("Change Image Folder:", ChooseImagesFolder("changeSiteFolderMenuItem_Click", folder));
+
+        // Calls handler, answering its images folder dialog with folder; the dialog's title and text.
+        private static string ChooseImagesFolder(string handler, string folder)
         {
             using (Dialogs dialogs = new Dialogs().Then<ChangeImageDirectory>(d =>
             {
@@ -323,8 +349,24 @@ namespace MapView.Tests
                 Dialogs.Find<Button>(d).First(b => b.Text == "OK").PerformClick();
             }))
             {
-                App.Call("changeSiteFolderMenuItem_Click", null, EventArgs.Empty);
-                Assert.StartsWith("Change Image Folder:", dialogs.Texts.Single());
+                App.Call(handler, null, EventArgs.Empty);
+                return dialogs.Texts.Single();
+            }
+        }
+
+        // Leaves the shared program on its own images folder for the other tests.
+        private static void LeaveOn(string original, string elsewhere)
+        {
+            if (App.ImagesPath != original)
+            {
+                typeof(SilentImage.MainWindow).GetField("calbemexImgPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(App.Window, original);
+                UserPrefs.GetInstance().Set("CALBEMEXIMAGESPATH", original);
+                UserPrefs.GetInstance().Set("CURRENTSITE", "My Site");
+                App.Call("MainWindow_Load", null, EventArgs.Empty);
+            }
+            if (Directory.Exists(elsewhere))
+            {
+                Directory.Delete(elsewhere, true);
             }
         }
 

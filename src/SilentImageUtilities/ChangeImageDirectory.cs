@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace SilentImageUtilities
 {
     /// <summary>
-    /// Lets the user choose the images folder: at start when the stored folder is missing, or to
-    /// move the current site to another folder.
+    /// Lets the user choose the images folder: at start when the stored folder is missing, from
+    /// Tools > Image Folders, or to move the current site to another folder.
     /// </summary>
     public class ChangeImageDirectory : SilentImageDialogs.OkCancelDialog
     {
@@ -24,8 +24,8 @@ namespace SilentImageUtilities
 
         /// <summary>
         /// Builds the dialog starting from currentPath. moveCurrentSite is true when the chosen
-        /// folder is where the current site is to be moved, false when the stored images folder
-        /// could not be found.
+        /// folder is where the current site is to be moved, false when the images folder is to be
+        /// chosen: the current one (Tools > Image Folders) or, when it is missing, a new one.
         /// </summary>
         public ChangeImageDirectory(string currentPath, bool moveCurrentSite)
         {
@@ -38,6 +38,13 @@ namespace SilentImageUtilities
                 this.promptLabel.Text = string.Format(CultureInfo.CurrentCulture,
                     "Choose the folder to move the current site to. The site's folder, with its pictures and map, is moved there and {0} then keeps its sites in that folder.",
                     MapViewConstants.APPNAME);
+            }
+            else if (Directory.Exists(currentPath))
+            {
+                this.Text = "Image Folders";
+                this.promptLabel.Text = string.Format(CultureInfo.CurrentCulture,
+                    "Choose the folder where your {0} sites are kept.\n\nCurrent folder:\n{1}",
+                    MapViewConstants.APPNAME, currentPath);
             }
             else
             {
