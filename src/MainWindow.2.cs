@@ -146,7 +146,7 @@ namespace SilentImage
             {
                 Exception e = o as Exception;
                 string result = "http://maps.trailcam.example/php/buckviewError.php?";
-                result += "app=" + GlobalFunctions.GetAppName() + "&version=" + System.Windows.Forms.Application.ProductVersion + "&os=" + System.Environment.OSVersion?.ToString() + "&type=" + e.Message + "&desc=" + e.InnerException?.ToString() + "&source=" + e.StackTrace;
+                result += "app=" + WebUtility.UrlEncode(GlobalFunctions.GetAppName()) + "&version=" + WebUtility.UrlEncode(System.Windows.Forms.Application.ProductVersion) + "&os=" + WebUtility.UrlEncode(System.Environment.OSVersion?.ToString()) + "&type=" + WebUtility.UrlEncode(e.Message) + "&desc=" + WebUtility.UrlEncode(e.InnerException?.ToString()) + "&source=" + WebUtility.UrlEncode(e.StackTrace);
                 WebRequest req = WebRequest.Create(result);
                 req.Method = "POST";
                 req.GetResponse();
@@ -411,8 +411,11 @@ namespace SilentImage
                     try
                     {
                         // Add a default marker for location with no marker type specified
-                        Image tmpImage = System.Drawing.Image.FromStream(WebRequest.Create(onlineMarkerLocation + "blank.png").GetResponse().GetResponseStream());
-                        locListViewOnlineImgList.Images.Add(tmpImage);
+                        using (WebResponse response = WebRequest.Create(onlineMarkerLocation + "blank.png").GetResponse())
+                        {
+                            Image tmpImage = System.Drawing.Image.FromStream(response.GetResponseStream());
+                            locListViewOnlineImgList.Images.Add(tmpImage);
+                        }
                     }
 #pragma warning disable CA1031 // Do not catch general exception types
                     catch (Exception)
@@ -427,8 +430,11 @@ namespace SilentImage
                         try
                         {
                             // Add the online marker..
-                            Image tmpImage = System.Drawing.Image.FromStream(WebRequest.Create(onlineMarkerLocation + curRow["marker_image"].ToString()).GetResponse().GetResponseStream());
-                            locListViewOnlineImgList.Images.Add(tmpImage);
+                            using (WebResponse response = WebRequest.Create(onlineMarkerLocation + curRow["marker_image"].ToString()).GetResponse())
+                            {
+                                Image tmpImage = System.Drawing.Image.FromStream(response.GetResponseStream());
+                                locListViewOnlineImgList.Images.Add(tmpImage);
+                            }
 
                             
                         }
@@ -878,7 +884,7 @@ namespace SilentImage
             loadMapSiteLabel.Visible = allowedToUseSite;
             loadMapToolbarButton.Visible = allowedToUseSite;
 
-            siteLabel.Text = siteComboBox.SelectedItem.ToString();
+            siteLabel.Text = Convert.ToString(siteComboBox.SelectedItem, CultureInfo.CurrentCulture);
         }
 
         private void siteComboBox_MouseWheel(object sender, System.EventArgs e)

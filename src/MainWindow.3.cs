@@ -83,17 +83,17 @@ namespace SilentImage
                     otherLocationTasksButton.Enabled = false;
 
                     RefreshSites();                    
+
+                    // Only a created site takes the copied map; after a rejected name currentSite
+                    // still names the previously loaded site.
+                    if (dlg.CopySiteMap)
+                    {
+                        copySiteMap(dlg.SiteIdToCopyFrom);
+                    }
                 }
                 else
                 {
                     MessageBox.Show("You must enter a unique site name.", MapViewConstants.APPNAME, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                }
-                
-                // This runs even when the name was rejected above. In that case currentSite still
-                // names the previously loaded site.
-                if (dlg.CopySiteMap)
-                {
-                    copySiteMap(dlg.SiteIdToCopyFrom);
                 }
             }            
         }
@@ -117,7 +117,7 @@ namespace SilentImage
         /// <summary>
         /// This copies the chosen image into the site folder and makes it the site map. All
         /// existing marker points are cleared, because they were placed relative to the old
-        /// picture.
+        /// picture. If the copy fails, the site keeps its map and its points.
         /// </summary>
         private void setupMap(string filename)
         {
@@ -135,7 +135,25 @@ namespace SilentImage
                 mapPicBox.Image = null;
             }
 
-            CurrentSite.MapPath = string.Format(CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, name);
+            string mapPath = string.Format(CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, name);
+
+            try
+            {
+                // The same file as source and target, a read-only target or a refused access
+                // fails here, before the site is changed.
+                File.Copy(filename, mapPath, true);
+            }            
+            catch (Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException)
+            {
+                MessageBox.Show(
+                    string.Format(CultureInfo.CurrentCulture, "Error loading map\n\nCause:\n{0}", ex.Message),
+                    MapViewConstants.APPNAME
+                    );
+                LoadMapPictureBox(CurrentSite.MapPath);
+                return;
+            }
+
+            CurrentSite.MapPath = mapPath;
             // Old marker points no longer line up with a new picture, so they are all cleared
             // before the site is written.
             CurrentSite.VoidPointData();
@@ -143,23 +161,6 @@ namespace SilentImage
             RetrieveSiteSpecificWindowPreferences();
 
             CurrentSite.WriteSiteInformation();
-
-            try
-            {
-                // If the source and target are the same file, or the target is read-only,
-                // UnauthorizedAccessException is swallowed here. The map is then loaded from
-                // whatever is already at MapPath.
-                File.Copy(filename, CurrentSite.MapPath, true);
-            }            
-            catch (System.UnauthorizedAccessException)
-            {}
-            catch (IOException ex)
-            {
-                MessageBox.Show(
-                    string.Format(CultureInfo.CurrentCulture, "Error loading map\n\nCause:\n{0}", ex.Message),
-                    MapViewConstants.APPNAME
-                    );
-            }
 
             // This loads from the copy inside the site folder, not from the file the user picked.
             LoadMapPictureBox(CurrentSite.MapPath);
@@ -342,17 +343,19 @@ namespace SilentImage
                     // box order.
                     GlobalFunctions.DeleteFile(sites[siteComboBox.SelectedIndex], true, true);
                     
-                    // The cursor is reset only on success. After an IOException the wait cursor
-                    // stays until something else changes it.
                     this.Cursor = Cursors.Default;
                 }
                 catch (IOException ex)
                 {
+                    this.Cursor = Cursors.Default;
                     MessageBox.Show(ex.Message, MapViewConstants.APPNAME);
+                    // The site stays, with its rows: what is left of its folder is loaded again.
+                    loadSite();
+                    return;
                 }
                 
-                // newSelectedIdx is still -1 only if an IOException came before it was set. Item 0
-                // is then used.
+                // newSelectedIdx is still -1 only if no neighbour was picked. Item 0 is then
+                // used.
                 if (newSelectedIdx >= 0)
                 {
                     currentSite = siteComboBox.Items[newSelectedIdx].ToString();
@@ -803,31 +806,13 @@ namespace SilentImage
                         // used the untrimmed one.
                         if (0 > CurrentSite.IsLocation(locationName))
                         {
-                            // Rename the Folder
-                            //
-                            Location lt = CurrentSite.GetLocation(index);
-
-                            CalbemexMapViewDataSet dsetFAKE = new CalbemexMapViewDataSet();
-                            dsetFAKE.LoadLocationBySiteId(currentSiteId);
-                            dsetFAKE.RenameLocation(lt.id, locationName);
-
-                            // Backslashes are escaped first, then quotes, so the name becomes a
-                            // valid JavaScript string literal. Example: a"b\c becomes a\"b\\c.
-                            string scriptName = locationName.Replace("\\", "\\\\").Replace("\"", "\\\"");
-                            string command = "renameMarker(" + '"' + lt.id + '"' + ", " + '"' + scriptName + '"' + ");";
-                            // The database and the map marker are renamed before the folder move.
-                            // A failed move below leaves them out of step with the disk.
-                            await ExecuteScript(command);
-                            mapPicBox.Refresh();
-
-                            loc.name = locationName;
-                            loc.desc = dlg.LocDesc;
-                            CurrentSite.SetLocation(loc, index);
-
                             // The folder is built from currentSite and the old name locName rather
                             // than strPath. The two must name the same folder.
                             string strNewName = string.Format(CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, locationName);                                                
                             
+                            // Rename the Folder first, so a folder that cannot be moved leaves the
+                            // database and the map marker as they were.
+                            //
                             try
                             {
                                 DirectoryInfo di = new DirectoryInfo(string.Format(CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, locName));
@@ -842,7 +827,31 @@ namespace SilentImage
                                     , MessageBoxButtons.OK
                                     , MessageBoxIcon.Warning
                                     );
+                                return;
                             }
+                            catch (IOException ex)
+                            {
+                                MessageBox.Show(ex.Message, MapViewConstants.APPNAME, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                return;
+                            }
+
+                            Location lt = CurrentSite.GetLocation(index);
+
+                            CalbemexMapViewDataSet dsetFAKE = new CalbemexMapViewDataSet();
+                            dsetFAKE.LoadLocationBySiteId(currentSiteId);
+                            dsetFAKE.RenameLocation(lt.id, locationName);
+
+                            // Backslashes are escaped first, then quotes, so the name becomes a
+                            // valid JavaScript string literal. Example: a"b\c becomes a\"b\\c.
+                            string scriptName = locationName.Replace("\\", "\\\\").Replace("\"", "\\\"");
+                            string command = "renameMarker(" + '"' + lt.id + '"' + ", " + '"' + scriptName + '"' + ");";
+                            await ExecuteScript(command);
+                            mapPicBox.Refresh();
+
+                            loc.name = locationName;
+                            loc.desc = dlg.LocDesc;
+                            CurrentSite.SetLocation(loc, index);
+
                             selectedLocation = locationName;
                         }
                         else

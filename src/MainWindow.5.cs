@@ -271,13 +271,13 @@ namespace SilentImage
 								null
 							};
 							double online_last_pos_latitude = siteRow.online_last_pos_latitude;
-							// double.ToString uses the current culture, so a comma decimal
-							// separator would break the setCenter argument list. The same applies
-							// to the placeMarker and point values below.
-							centerParts[1] = online_last_pos_latitude.ToString();
+							// The invariant culture keeps a comma decimal separator out of the
+							// setCenter argument list. The same applies to the placeMarker and
+							// point values below.
+							centerParts[1] = online_last_pos_latitude.ToString(CultureInfo.InvariantCulture);
 							centerParts[2] = ", ";
 							double online_last_pos_longitude = siteRow.online_last_pos_longitude;
-							centerParts[3] = online_last_pos_longitude.ToString();
+							centerParts[3] = online_last_pos_longitude.ToString(CultureInfo.InvariantCulture);
 							centerParts[4] = ", ";
 							int online_zoom_level = siteRow.online_zoom_level;
 							centerParts[5] = online_zoom_level.ToString();
@@ -306,7 +306,7 @@ namespace SilentImage
 									}
 									// The arguments are id, latitude, longitude, image, name, the
 									// string "true", and the lock flag as a string.
-									script = "placeMarker(\"" + EncodeJsString(locationRow.location_id) + "\", " + locationRow.latitude + ", " + locationRow.longitude + ", \"" + EncodeJsString(locationRow.marker_image) + "\", \"" + EncodeJsString(locationRow.location_name) + "\", \"true\", \"" + lockValue + "\");";
+									script = "placeMarker(\"" + EncodeJsString(locationRow.location_id) + "\", " + locationRow.latitude.ToString(CultureInfo.InvariantCulture) + ", " + locationRow.longitude.ToString(CultureInfo.InvariantCulture) + ", \"" + EncodeJsString(locationRow.marker_image) + "\", \"" + EncodeJsString(locationRow.location_name) + "\", \"true\", \"" + lockValue + "\");";
 									await ExecuteScript(script);
 								}
 							}
@@ -320,11 +320,10 @@ namespace SilentImage
 							string points = "[";
 							foreach (CalbemexMapViewDataSet.Drawing_PointRow pointRow in drawingPointDataSet.Drawing_Point.Rows)
 							{
-								points = points + "{ \"lat\":" + pointRow.latitude + ", \"long\":" + pointRow.longitude + " },";
+								points = points + "{ \"lat\":" + pointRow.latitude.ToString(CultureInfo.InvariantCulture) + ", \"long\":" + pointRow.longitude.ToString(CultureInfo.InvariantCulture) + " },";
 							}
-							// Removes the trailing comma. With no points this removes the "["
-							// instead, and the script gets "]".
-							points = points.Remove(points.Length - 1);
+							// Removes the trailing comma; with no points the array stays "[]".
+							points = points.TrimEnd(',');
 							points += "]";
 							// Drawing type 1 is a polyline and type 2 a filled polygon; other
 							// types are not drawn.
@@ -354,10 +353,10 @@ namespace SilentImage
 								null
 							};
 							double online_last_pos_latitude2 = siteRow.online_last_pos_latitude;
-							centerParts2[1] = online_last_pos_latitude2.ToString();
+							centerParts2[1] = online_last_pos_latitude2.ToString(CultureInfo.InvariantCulture);
 							centerParts2[2] = ", ";
 							double online_last_pos_longitude2 = siteRow.online_last_pos_longitude;
-							centerParts2[3] = online_last_pos_longitude2.ToString();
+							centerParts2[3] = online_last_pos_longitude2.ToString(CultureInfo.InvariantCulture);
 							centerParts2[4] = ", ";
 							int online_zoom_level2 = siteRow.online_zoom_level;
 							centerParts2[5] = online_zoom_level2.ToString();
@@ -492,10 +491,10 @@ namespace SilentImage
 									null
 								};
 								double online_last_pos_latitude = siteRow.online_last_pos_latitude;
-								centerParts[1] = online_last_pos_latitude.ToString();
+								centerParts[1] = online_last_pos_latitude.ToString(CultureInfo.InvariantCulture);
 								centerParts[2] = ", ";
 								double online_last_pos_longitude = siteRow.online_last_pos_longitude;
-								centerParts[3] = online_last_pos_longitude.ToString();
+								centerParts[3] = online_last_pos_longitude.ToString(CultureInfo.InvariantCulture);
 								centerParts[4] = ", ";
 								int online_zoom_level = siteRow.online_zoom_level;
 								centerParts[5] = online_zoom_level.ToString();
@@ -545,10 +544,10 @@ namespace SilentImage
 													null
 												};
 												double latitude = locationRow.latitude;
-												markerParts[3] = latitude.ToString();
+												markerParts[3] = latitude.ToString(CultureInfo.InvariantCulture);
 												markerParts[4] = ", ";
 												double longitude = locationRow.longitude;
-												markerParts[5] = longitude.ToString();
+												markerParts[5] = longitude.ToString(CultureInfo.InvariantCulture);
 												markerParts[6] = ", \"";
 												markerParts[7] = EncodeJsString(locationRow.marker_image);
 												markerParts[8] = "\", \"";
@@ -575,16 +574,15 @@ namespace SilentImage
 								{
 									string[] pointParts = new string[6] { points, "{ \"lat\":", null, null, null, null };
 									double latitude = pointRow.latitude;
-									pointParts[2] = latitude.ToString();
+									pointParts[2] = latitude.ToString(CultureInfo.InvariantCulture);
 									pointParts[3] = ", \"long\":";
 									double longitude = pointRow.longitude;
-									pointParts[4] = longitude.ToString();
+									pointParts[4] = longitude.ToString(CultureInfo.InvariantCulture);
 									pointParts[5] = " },";
 									points = string.Concat(pointParts);
 								}
-								// As in the main map, an empty point list removes the "[" instead
-								// of a trailing comma.
-								points = points.Remove(points.Length - 1);
+								// As in the main map, the trailing comma is removed.
+								points = points.TrimEnd(',');
 								points += "]";
 								if (drawingRow.drawing_type_id == 1)
 								{
@@ -610,10 +608,10 @@ namespace SilentImage
 									null
 								};
 								double online_last_pos_latitude2 = siteRow.online_last_pos_latitude;
-								centerParts2[1] = online_last_pos_latitude2.ToString();
+								centerParts2[1] = online_last_pos_latitude2.ToString(CultureInfo.InvariantCulture);
 								centerParts2[2] = ", ";
 								double online_last_pos_longitude2 = siteRow.online_last_pos_longitude;
-								centerParts2[3] = online_last_pos_longitude2.ToString();
+								centerParts2[3] = online_last_pos_longitude2.ToString(CultureInfo.InvariantCulture);
 								centerParts2[4] = ", ";
 								int online_zoom_level2 = siteRow.online_zoom_level;
 								centerParts2[5] = online_zoom_level2.ToString();
@@ -720,7 +718,7 @@ namespace SilentImage
 		}
 		/// <summary>
 		/// Returns true only if a response arrives within 3 seconds; any exception, including an
-		/// HTTP error status, gives false. The response is not disposed.
+		/// HTTP error status, gives false. The response is closed at once.
 		/// </summary>
 		private bool testUrl(string url)
 		{
@@ -728,7 +726,7 @@ namespace SilentImage
 			{
 				WebRequest webRequest = WebRequest.Create(new Uri(url));
 				webRequest.Timeout = 3000;
-				webRequest.GetResponse();
+				webRequest.GetResponse().Close();
 				return true;
 			}
 			catch (Exception)

@@ -190,7 +190,9 @@ namespace SilentImage
                 try
                 {
                     new System.IO.FileInfo(enteredLocationName);
-                    isValidPath = true;
+                    // The name becomes one folder inside the site, so separators and a name of
+                    // dots alone (a parent or the site itself) are refused.
+                    isValidPath = newLocationName.IndexOfAny(new char[] { '\\', '/' }) < 0 && newLocationName.Trim('.').Length > 0;
                 }
                 catch (ArgumentException) { }
                 catch (System.IO.PathTooLongException) { }
@@ -203,6 +205,20 @@ namespace SilentImage
 
                 if (CurrentSite.IsLocation(newLocationName) < 0)
                 {
+                    // Rename the subdirectory first, so a folder that cannot be moved leaves the
+                    // database and the marker as they were.
+                    System.IO.DirectoryInfo subdir = new System.IO.DirectoryInfo(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, oldLocationName));
+                    try
+                    {
+                        subdir.MoveTo(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, newLocationName));
+                    }
+                    catch (System.IO.IOException ex)
+                    {
+                        await ExecuteScript("renameMarker(" + toJsString(locationId) + ", " + toJsString(oldLocationName) + ");");
+                        MessageBox.Show(ex.Message, SilentImageUtilities.MapViewConstants.APPNAME, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
+
                     Location location = CurrentSite.GetLocation(index);
 
                     CalbemexMapViewDataSet ds = new CalbemexMapViewDataSet();
@@ -216,10 +232,6 @@ namespace SilentImage
 
                 loc.name = newLocationName;
                 CurrentSite.SetLocation(loc, index);
-
-                // Rename the subdirectory
-                System.IO.DirectoryInfo subdir = new System.IO.DirectoryInfo(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, oldLocationName));
-                subdir.MoveTo(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}\\{2}", calbemexImgPath, currentSite, newLocationName));
 
                 selectedLocation = newLocationName;
             }
@@ -448,7 +460,7 @@ namespace SilentImage
 
                     try
                     {
-                        url = string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0}?app={1}&appVersion={2}&os={3}&guid=", url, GlobalFunctions.GetAppName(), Application.ProductVersion, System.Environment.OSVersion.VersionString, System.Guid.NewGuid());
+                        url = string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0}?app={1}&appVersion={2}&os={3}&guid={4}", url, GlobalFunctions.GetAppName(), Application.ProductVersion, System.Environment.OSVersion.VersionString, System.Guid.NewGuid());
 
                         await buckPatternWebView2.EnsureCoreWebView2Async();
 
@@ -540,6 +552,8 @@ namespace SilentImage
             if (e.Error != null)
             {
                 MessageBox.Show(e.Error.Message);
+                textStatusBarPanel.Text = "Ready";
+                return;
             }
 
             textStatusBarPanel.Text = "Census Data Export is complete";

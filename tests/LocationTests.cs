@@ -164,6 +164,15 @@ namespace MapView.Tests
                 Assert.Contains(dialogs.Texts, t => t.Contains("unique location name"));
             }
             Assert.True(Directory.Exists(site + "/I5 Edited"));
+
+            // A folder that cannot be moved (a file of the site has the name) keeps its row.
+            using (Dialogs dialogs = Edit("I5 Site.ini", null).Press("OK"))
+            {
+                App.Call("editLocationButton_Click", null, EventArgs.Empty);
+                Assert.Equal(2, dialogs.Texts.Count);
+            }
+            Assert.True(Directory.Exists(site + "/I5 Edited") && File.Exists(site + "/I5 Site.ini"));
+            Assert.Equal(1, Count("Location", "location_name = 'I5 Edited' AND location_id = @v", id));
         }
 
         [Fact]

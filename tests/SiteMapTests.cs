@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -59,6 +60,24 @@ namespace MapView.Tests
                 Assert.Contains(dialogs.Texts, t => t.Contains("will be deleted"));
             }
             Assert.True(Directory.Exists(doomed));
+
+            // A folder that cannot be deleted (here an immutable location folder) keeps the site
+            // and its rows.
+            File.WriteAllText(doomed + "/Camera Location 1/held.jpg", "x");
+            Process.Start("chattr", "+i \"" + doomed + "/Camera Location 1\"").WaitForExit();
+            try
+            {
+                using (Dialogs dialogs = new Dialogs().Press("Yes").Press("OK"))
+                {
+                    App.Call("deleteCurrentSiteMenu_Click", null, EventArgs.Empty);
+                    Assert.Equal(0, dialogs.Pending);
+                }
+            }
+            finally
+            {
+                Process.Start("chattr", "-i \"" + doomed + "/Camera Location 1\"").WaitForExit();
+            }
+            Assert.Equal(new object[] { "I4 Doomed A", id }, new object[] { SiteCombo.SelectedItem, SiteRow(id)?.site_id });
 
             string[] names = SiteNames();
             int index = Array.IndexOf(names, "I4 Doomed A");
@@ -216,6 +235,31 @@ namespace MapView.Tests
             Assert.True(string.Equals(site + "/" + Path.GetFileName(picture), Site.MapPath, StringComparison.OrdinalIgnoreCase));
             Assert.Equal(new Size(640, 480), App.Control<PictureBox>("mapPicBox").Image.Size);
             Assert.Equal(Location.NotPlaced, Site.GetLocation(pin).res);
+
+            // A picture that cannot be copied into the site (here an immutable site folder) keeps
+            // the map and the placed pin.
+            string mapPath = Site.MapPath;
+            App.Call("AssociateLocation", "Camera Location 1", new Point(300, 200));
+            Process.Start("chattr", "+i \"" + site + "\"").WaitForExit();
+            try
+            {
+                using (Dialogs dialogs = new Dialogs().Then<LoadMapConfirmationDialog>(d => d.DialogResult = DialogResult.OK).Then<Form>(d =>
+                {
+                    Dialogs.Find<ComboBox>(d).First(c => c.GetType() == typeof(ComboBox) && c.Text.Length == 0).Text = picture.Replace("aerial", "other");
+                    Dialogs.Find<Button>(d).First(b => b.Text == "Open").PerformClick();
+                }).Press("OK"))
+                {
+                    File.Copy(picture, picture.Replace("aerial", "other"));
+                    App.Call("loadMapSiteLabel_LinkClicked", null, null);
+                    Assert.Contains(dialogs.Texts, t => t.Contains("Error loading map"));
+                }
+            }
+            finally
+            {
+                Process.Start("chattr", "-i \"" + site + "\"").WaitForExit();
+            }
+            Assert.Equal(new object[] { mapPath, Location.Selected }, new object[] { Site.MapPath, Site.GetLocation(pin).res });
+            Assert.NotNull(App.Control<PictureBox>("mapPicBox").Image);
         }
 
         [Fact]
@@ -234,6 +278,21 @@ namespace MapView.Tests
 
             string target = CreateSite("I4 Target");
             string targetId = Site.SiteId;
+
+            // A new site refused for its name copies no map into the loaded site.
+            using (new Dialogs().Then<newSiteDlg>(d =>
+            {
+                d.SiteName = "I4 Target";
+                Dialogs.Find<CheckBox>(d).Single(c => c.Name == "copySiteMapCheckBox").Checked = true;
+                ComboBox from = Dialogs.Find<ComboBox>(d).Single(c => c.Name == "copyFromComboBox");
+                from.SelectedItem = from.Items.Cast<object>().First(o => o.ToString() == "I4 Source");
+                d.DialogResult = DialogResult.OK;
+            }).Press("OK"))
+            {
+                App.Call("newSiteMenu_Click", null, EventArgs.Empty);
+            }
+            Assert.False(Directory.Exists(target + "/I4 Blind"));
+
             string[] offered = null;
             using (Dialogs dialogs = new Dialogs().Then<CopySiteDialog>(d =>
             {

@@ -76,6 +76,17 @@ namespace MapView.Tests
                 Assert.Contains(dialogs.Texts, t => t.Contains("unique location name"));
             }
 
+            // A name that leaves the site folder is refused; a folder that cannot be moved (a file
+            // of the site has the name) keeps the row, and the marker gets its name back.
+            using (Dialogs dialogs = new Dialogs().Press("OK").Press("OK"))
+            {
+                Assert.Empty(Send(map, "renameLocation", oak + "~../I8 Away"));
+                Assert.Equal(new[] { "renameMarker(\"" + oak + "\", \"I8 Oak Hill\");" }, Send(map, "renameLocation", oak + "~I8 Markers.ini"));
+                Assert.Equal(2, dialogs.Texts.Count);
+            }
+            Assert.True(Directory.Exists(site + "/I8 Oak Hill") && File.Exists(site + "/I8 Markers.ini"));
+            Assert.Equal(oak, Row("I8 Oak Hill").location_id);
+
             // Taking the marker off the map keeps the location.
             Send(map, "deleteOnlineLocation", oak);
             Assert.True(Row("I8 Oak Hill").IslatitudeNull() && Row("I8 Oak Hill").Ismarker_imageNull());
@@ -104,6 +115,7 @@ namespace MapView.Tests
             ds.LoadSiteBySiteId(siteId);
             Assert.Equal("Satellite", ds.Site[0].online_maptype);
             string stand = Row("I8 Stand").location_id;
+            // A comma decimal separator stays out of the script's numbers.
             Assert.Equal(new[]
             {
                 "sizeMarkersDefaultSize(\"40\");",
@@ -112,7 +124,7 @@ namespace MapView.Tests
                 "buildAndRecreatePolyline([{ \"lat\":38.1, \"long\":-92.1 },{ \"lat\":38.2, \"long\":-92.2 }], \"CCB05F\", \"" + lineId + "\");",
                 "buildAndCreateFilledPolygonAt([{ \"lat\":38.31, \"long\":-92.31 },{ \"lat\":38.41, \"long\":-92.41 },{ \"lat\":38.51, \"long\":-92.31 }], \"" + polygonId + "\", true, \"FFFF00\", \"0000FF\");",
                 "setCenter(38.25, -92.125, 12);",
-            }, Send(map, "getMapCollection", string.Empty));
+            }, SendIn("de-DE", map, "getMapCollection", string.Empty));
 
             Send(map, "deletePolyline", lineId);
             Send(map, "deletePolygon", polygonId);
@@ -205,7 +217,7 @@ namespace MapView.Tests
                 "setCenter(41.5, -88.75, 13);",
                 "placeMarker(\"" + ridge + "\", 41.25, -88.5, \"Stand.png\", \"I8 Ridge\", \"true\", \"" + siteId + "\");",
                 "setCenter(41.5, -88.75, 13);",
-            }, Send(pattern, "getMapCollection", ridgeValue + "~~"));
+            }, SendIn("de-DE", pattern, "getMapCollection", ridgeValue + "~~"));
 
             Assert.Contains("I8 Ridge  (1 images)$" + ridgeValue, Send(pattern, "retrieveHitListValues", "camera location").Last());
             string path = (App.ImagesPath + "I8 Pattern\\I8 Ridge\\I8 ridge.jpg").Replace("\\", "\\\\");
@@ -304,6 +316,20 @@ namespace MapView.Tests
             view.ReceiveWebMessage("sendWebMessage|" + action + "|" + value);
             Application.DoEvents();
             return view.ExecutedScripts.Skip(before).ToList();
+        }
+
+        private static List<string> SendIn(string culture, WebView2 view, string action, string value)
+        {
+            System.Globalization.CultureInfo before = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
+            try
+            {
+                return Send(view, action, value);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+            }
         }
 
         private static CalbemexMapViewDataSet.LocationRow Row(string name)
