@@ -299,9 +299,15 @@ namespace SilentImage
 
 		void SaveImages()
 		{
-            // With no flagged images, no thread is started and ImportStarted stays false.
+            // With no flagged images, no thread is started and ImportStarted stays false; the
+            // buttons come back so the wizard can be left.
             if (this.flaggedImages.Count == 0)
+            {
+                this.ParentWizard.EnableWizardButtons(Wizard.WizardButton.Back, true);
+                this.ParentWizard.EnableWizardButtons(Wizard.WizardButton.Next, true);
+                this.ParentWizard.EnableWizardButtons(Wizard.WizardButton.Cancel, true);
                 return;
+            }
 
 			totalProgressBar.Maximum = flaggedImages.Count;
 
@@ -368,15 +374,14 @@ namespace SilentImage
         /// </summary>
         private void ImportFiles()
         {
-            // This runs on the worker thread. Label and progress bar updates go through Invoke,
-            // but some calls below touch controls and the wizard directly.
+            // This runs on the worker thread. Control updates go through Invoke; the wizard's
+            // buttons may be set from any thread.
             this.ParentWizard.EnableWizardButtons(Wizard.WizardButton.Next, false);
 
             string s;
             string fullPath;
             string image;
-            // message keeps its last value across iterations, so if GenerateFilenameForImport
-            // throws, the previous image's name is reused for this copy.
+            // An image whose name GenerateFilenameForImport cannot make is skipped.
             string message = "NOTHING";
 			Dictionary<string, Metadata> metadataMap = new Dictionary<string, Metadata>();
 			if (this.ParentWizard.SharedObject != null)
@@ -419,6 +424,8 @@ namespace SilentImage
                     {
 						Invoke(new AddErrorMessageCallback(this.AddErrorMessage),
 							new object[] { String.Format(CultureInfo.CurrentCulture, "Error importing image {0}\r\n\tCause:\t{1}", s, ex.Message) });
+						totalProgressBar.Invoke(new IncrementImageProgressBarCallBack(this.IncrementImageProgressBar));
+						continue;
                     }
 
 					// GenerateFilenameForImport returns these exact strings in place of a file
@@ -566,9 +573,10 @@ namespace SilentImage
 					conn.Dispose();
 			}
 
-			// ErrorTextBox is read from the worker thread; any text in it means at least one
+			// ErrorTextBox is read on its own thread; any text in it means at least one
 			// AddErrorMessage ran.
-			if (ErrorTextBox.Text.Length > 0)
+			bool hasErrors = (bool)Invoke(new Func<bool>(() => ErrorTextBox.Text.Length > 0));
+			if (hasErrors)
 			{
 				Invoke(new ShowErrorsCallback(this.ShowErrors));
 			}
@@ -576,7 +584,7 @@ namespace SilentImage
 			if (formatFlag)
 			{
 				bool formatCard = true;
-				if (ErrorTextBox.Text.Length > 0)
+				if (hasErrors)
 				{
 					formatCard = false;
 					// Button2 (No) is the default, so pressing Enter does not erase the card.
@@ -614,9 +622,9 @@ namespace SilentImage
 								new object[] { "Erasing card..." });
 
 							string driveLetterString = sourceDirectories[0].ToString();
-							this.Cursor = Cursors.WaitCursor;
+							Invoke(new MethodInvoker(delegate { this.Cursor = Cursors.WaitCursor; }));
 							GlobalFunctions.FormatDrive(driveLetterString);
-							this.Cursor = Cursors.Default;
+							Invoke(new MethodInvoker(delegate { this.Cursor = Cursors.Default; }));
 						}
 						else
 						{

@@ -360,11 +360,18 @@ namespace SilentImage
 				// folder's current contents.
 				string[] sImagePaths = SilentImageUtilities.GlobalFunctions.GetImageAndVideoFiles(LocationListView.Items[iSelected].Tag.ToString(), false);
 
+				// The previous preview is let go first, so a folder with no picture to show leaves
+				// the preview empty.
+				if(this.previewPictureBox.Image != null)
+				{
+					this.previewPictureBox.Image.Dispose();
+					this.previewPictureBox.Image = null;
+				}
 				Image fullImage = null;
 				try
 				{
-					// An empty folder makes [0] throw; the catch swallows it and the previous
-					// preview stays shown.
+					// An empty folder or a first file that is no picture throws; the catch
+					// swallows it.
 					fullImage = Image.FromFile(sImagePaths[0]);
 					Image.GetThumbnailImageAbort scaleImageCallback = null;
 					// The thumbnail is a separate image, so the full image can be disposed in

@@ -75,6 +75,17 @@ namespace MapView.Tests
             Assert.Contains(Taken + "IMG_0011.JPG", ImageRows());
             Assert.Equal(before + 1, LocationCount());
 
+            // A picture whose import name cannot be made is reported and not copied.
+            browser.SelectedPath = PictureFolder();
+            MakeJpeg(Path.Combine(browser.SelectedPath, "IMG_0012.JPG"), "CALBEMEX;v=1;dt=yesterday");
+            int files = Directory.GetFiles(location).Length;
+            using (Dialogs dialogs = new Dialogs().Press("OK").Then<ImportShortWizard>(w => Assert.Contains("has no valid date/time", RunWizard(w, 2, null))))
+            {
+                App.Call("LocationContextFolderImportMenu_Click", null, EventArgs.Empty);
+                Assert.Equal(0, dialogs.Pending);
+            }
+            Assert.Equal(files, Directory.GetFiles(location).Length);
+
             browser.SelectedPath = PictureFolder();
             using (Dialogs dialogs = new Dialogs().Press("OK").Press("OK"))
             {
