@@ -84,7 +84,7 @@ namespace SilentImage
             label5.Text = "Airport code:";
             startDateControl.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             startDateControl.Location = new System.Drawing.Point(88, 96);
-            startDateControl.MaxDate = new System.DateTime(2015, 12, 31, 0, 0, 0, 0);
+            startDateControl.MaxDate = System.DateTime.Today;
             startDateControl.MinDate = new System.DateTime(2000, 1, 1, 0, 0, 0, 0);
             startDateControl.Name = "startDateControl";
             startDateControl.Size = new System.Drawing.Size(176, 20);

@@ -14,11 +14,13 @@ namespace SilentImage
 
         private void lookupButton_Click(object sender, EventArgs e)
         {
-            FindAirportCodeDlg dlg = new FindAirportCodeDlg();
-            // The airport code changes only when the finder dialog closes with OK.
-            if (System.Windows.Forms.DialogResult.OK == dlg.ShowDialog())
+            using (FindAirportCodeDlg dlg = new FindAirportCodeDlg())
             {
-                this.airportCodeTextBox.Text = dlg.SelectedAirportCode;
+                // The airport code changes only when the finder dialog closes with OK.
+                if (System.Windows.Forms.DialogResult.OK == dlg.ShowDialog())
+                {
+                    this.airportCodeTextBox.Text = dlg.SelectedAirportCode;
+                }
             }
         }
 

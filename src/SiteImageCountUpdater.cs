@@ -66,22 +66,24 @@ namespace SilentImage
             string sName = "# Pics/Vids";
             int fSuccess = 1;   // assume success until some operation fails.
             int i = 1;
-            IntPtr localPtr_LVCOLUMN =System.Runtime.InteropServices.Marshal.AllocCoTaskMem(32);
-            System.Runtime.InteropServices.Marshal.StructureToPtr(lvc, localPtr_LVCOLUMN, false);
+            IntPtr localPtr_LVCOLUMN =System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(LVCOLUMN)));
             lvc.mask =(uint)(ListViewColumnMask.LVCF_TEXT | ListViewColumnMask.LVCF_SUBITEM);
-            lvc.pszText = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAuto(sName);
+            // The control copies each column's ANSI text into this buffer.
+            lvc.cchTextMax = 256;
+            lvc.pszText = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(lvc.cchTextMax);
 
             // Subitem indexes are tried from 1 upward until LVM_GETCOLUMNA stops returning 1 or
             // the text matches; i = -1 marks a match.
             while (fSuccess == 1 && i > 0)
             {
                 lvc.iSubItem = i;
+                System.Runtime.InteropServices.Marshal.StructureToPtr(lvc, localPtr_LVCOLUMN, false);
 
                 fSuccess = OwnerDataListView.Win32Structs.SendMessage(m_CtrlHandle, LVM_GETCOLUMNA, i, localPtr_LVCOLUMN);
 
                 if (fSuccess == 1)
                 {
-                    string g = System.Runtime.InteropServices.Marshal.PtrToStringAuto(lvc.pszText);
+                    string g = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(lvc.pszText);
                     if (g == sName)
                         i = -1;
                     else
@@ -127,7 +129,7 @@ namespace SilentImage
                 // ANSI text is used because the "A" list view messages read ANSI strings.
                 info.psz = Marshal.StringToCoTaskMemAnsi((string)m_Names[i]);
 
-                IntPtr ptrInfo =System.Runtime.InteropServices.Marshal.AllocCoTaskMem(40);
+                IntPtr ptrInfo =System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(LVFINDINFO)));
                 System.Runtime.InteropServices.Marshal.StructureToPtr(info, ptrInfo, false);
                 // wParam -1 searches from the first item; the result is the row index, or -1 when
                 // no row matches.
@@ -151,7 +153,7 @@ namespace SilentImage
                         lvI.iItem = fSuccess;
                         lvI.iSubItem = m_iSubItem;
                         lvI.pszText = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAnsi(sImages);
-                        IntPtr ptrItem = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(50);
+                        IntPtr ptrItem = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(OwnerDataListView.LVITEM)));
                         System.Runtime.InteropServices.Marshal.StructureToPtr(lvI, ptrItem, false);
                         OwnerDataListView.Win32Structs.SendMessage(m_CtrlHandle, LVM_SETITEMTEXTA, fSuccess, ptrItem);
                         Marshal.FreeCoTaskMem(lvI.pszText);
@@ -170,7 +172,7 @@ namespace SilentImage
             int ImageCount = 0;
             // SB_GETPARTS with lParam 0 returns the part count. For example, 3 parts and
             // m_iSubItem 2 lets the total be written.
-            if (OwnerDataListView.Win32Structs.SendMessage(m_CtrlHandle, (int)StatusBarMessages.SB_GETPARTS, 0, 0) >= m_iSubItem)
+            if (OwnerDataListView.Win32Structs.SendMessage(m_CtrlHandle, (int)StatusBarMessages.SB_GETPARTS, 0, 0) > m_iSubItem)
             {
                 for (int i = 0; i < m_Names.Count; i++)
                 {

@@ -206,177 +206,191 @@ namespace SilentImage
         }
         public bool UpdateWeatherData(string airportCode, string startDate)
         {
+            this.cancelledUpdateWeatherData = false;
             this.oleDbConnection1.Open();
-            // Parsed with the invariant culture, so the month comes before the day.
-            DateTime updateDate = Convert.ToDateTime(startDate, CultureInfo.InvariantCulture);
-            DateTime lastUpdateDate = updateDate;
-            // SuccessfulUpdate maps a start date to the day up to which everything was stored.
-            // Without a row, the run starts at startDate itself.
-            object lastUpdateDateObj = new OleDbCommand(String.Format(CultureInfo.InvariantCulture, "select FullUpdateDate from SuccessfulUpdate where StartDate = #{0}#", lastUpdateDate.ToShortDateString()), this.oleDbConnection1).ExecuteScalar();
-            if (lastUpdateDateObj != null)
+            try
             {
-                lastUpdateDate = Convert.ToDateTime(lastUpdateDateObj, CultureInfo.InvariantCulture);
-            }
-            // The loop covers both ends. For example, a last update three days before today gives
-            // Days = 3 and four iterations, which is why the dialog gets Days + 1 steps.
-            TimeSpan totalLength = DateTime.Today - lastUpdateDate;
-            ProgressDialog.Instance().CancelCallback = new ProgressDialog.ProgressCancelled(cancelUpdateWeatherData);
-            ProgressDialog.Instance().Start("Updating weather...", totalLength.Days + 1);
-            int count = 0;
-            WeatherDataSet contentSet = new WeatherDataSet();
-            bool successful = false;
-            string lines;
-            bool triedAgain = false;
-            for (int i = 0; i <= totalLength.Days; i++)
-            {
-                // Cancelling sets successful, which also keeps the full-update date from being
-                // written. The method returns true when it was cancelled or a day was skipped, and
-                // false when every day went through.
-                if (this.cancelledUpdateWeatherData)
+                // Parsed with the invariant culture, so the month comes before the day.
+                DateTime updateDate = Convert.ToDateTime(startDate, CultureInfo.InvariantCulture);
+                DateTime lastUpdateDate = updateDate;
+                // SuccessfulUpdate maps a start date to the day up to which everything was stored.
+                // Without a row, the run starts at startDate itself.
+                object lastUpdateDateObj = new OleDbCommand(String.Format(CultureInfo.InvariantCulture, "select FullUpdateDate from SuccessfulUpdate where StartDate = #{0}#", lastUpdateDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)), this.oleDbConnection1).ExecuteScalar();
+                if (lastUpdateDateObj != null)
                 {
-                    successful = true;
-                    break;
+                    lastUpdateDate = Convert.ToDateTime(lastUpdateDateObj, CultureInfo.InvariantCulture);
                 }
-                DateTime actualDate = lastUpdateDate.AddDays(i);
-                if (!triedAgain)
+                // The loop covers both ends. For example, a last update three days before today gives
+                // Days = 3 and four iterations, which is why the dialog gets Days + 1 steps.
+                TimeSpan totalLength = DateTime.Today - lastUpdateDate;
+                ProgressDialog.Instance().CancelCallback = new ProgressDialog.ProgressCancelled(cancelUpdateWeatherData);
+                ProgressDialog.Instance().Start("Updating weather...", totalLength.Days + 1);
+                int count = 0;
+                WeatherDataSet contentSet = new WeatherDataSet();
+                bool successful = false;
+                string lines;
+                bool triedAgain = false;
+                for (int i = 0; i <= totalLength.Days; i++)
                 {
-                    ProgressDialog.Instance().Step(String.Format(CultureInfo.CurrentCulture, "Checking/getting weather data for {0}", actualDate.ToShortDateString()));
-                    count = 0;
-                    // Both bounds are exclusive, so a reading stamped exactly at midnight is
-                    // neither counted nor deleted.
-                    object iObj = new OleDbCommand(String.Format(CultureInfo.InvariantCulture, "select count(AirportCode) from WeatherData where DateTime > #{0}# and DateTime < #{1}#", actualDate.ToShortDateString(), actualDate.AddDays(1).ToShortDateString()), this.oleDbConnection1).ExecuteScalar();
-                    if (iObj != null)
+                    // Cancelling sets successful, which also keeps the full-update date from being
+                    // written. The method returns true when it was cancelled or a day was skipped, and
+                    // false when every day went through.
+                    if (this.cancelledUpdateWeatherData)
                     {
-                        count = (int)iObj;
+                        successful = true;
+                        break;
                     }
-                }
-                // A day counts as complete only with at least 24 stored readings. A day with fewer
-                // is deleted and downloaded again, so stored days are never merged with a partial
-                // earlier download. On a retry the count from the first pass is reused.
-                if (count < 24)
-                {
-                    if (count != 0)
+                    DateTime actualDate = lastUpdateDate.AddDays(i);
+                    if (!triedAgain)
                     {
-                        new OleDbCommand(String.Format(CultureInfo.InvariantCulture, "delete from WeatherData where DateTime > #{0}# and DateTime < #{1}#", actualDate.ToShortDateString(), actualDate.AddDays(1).ToShortDateString()), this.oleDbConnection1).ExecuteNonQuery();
+                        ProgressDialog.Instance().Step(String.Format(CultureInfo.CurrentCulture, "Checking/getting weather data for {0}", actualDate.ToShortDateString()));
+                        count = 0;
+                        // Both bounds are exclusive, so a reading stamped exactly at midnight is
+                        // neither counted nor deleted.
+                        object iObj = new OleDbCommand(String.Format(CultureInfo.InvariantCulture, "select count(AirportCode) from WeatherData where DateTime > #{0}# and DateTime < #{1}#", actualDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), actualDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)), this.oleDbConnection1).ExecuteScalar();
+                        if (iObj != null)
+                        {
+                            count = (int)iObj;
+                        }
+                    }
+                    // A day counts as complete only with at least 24 stored readings. A day with fewer
+                    // is deleted and downloaded again, so stored days are never merged with a partial
+                    // earlier download. On a retry the count from the first pass is reused.
+                    if (count < 24)
+                    {
+                        if (count != 0)
+                        {
+                            new OleDbCommand(String.Format(CultureInfo.InvariantCulture, "delete from WeatherData where DateTime > #{0}# and DateTime < #{1}#", actualDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), actualDate.AddDays(1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)), this.oleDbConnection1).ExecuteNonQuery();
 
-                    }
-                    try
-                    {
-                        HttpWebRequest req;
-                        req = (HttpWebRequest)System.Net.WebRequest.Create(String.Format(CultureInfo.InvariantCulture, "http://www.wunderground.com/history/airport/LSE/{0}/{1}/{2}/DailyHistory.html?req_city=NA&req_state=NA&req_statename=NA&format=1", actualDate.Year, actualDate.Month, actualDate.Day));
-                        req.Timeout = 5000;
-                        lines = new StreamReader(((HttpWebResponse)req.GetResponse()).GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                    }
-                    catch (System.Net.WebException)
-                    {
-                        if (!triedAgain)
-                        {
-                            triedAgain = true;
-                            // Decrementing i and continuing repeats the same day exactly once. A
-                            // second failure skips that day and sets successful, so no new
-                            // full-update date is stored and the next run starts again from the
-                            // old one.
-                            i--;
-                            continue;
                         }
-                        else
+                        try
                         {
-                            triedAgain = false;
-                            successful = true;
-                            continue;
-                        }
-                    }
-                    triedAgain = false;
-                    foreach (string line in lines.Split(new char[] { '\n' }))
-                    {
-                        string[] cells = line.Split(new char[] { ',' });
-                        // Only lines whose first cell ends in AM or PM are readings. Header and
-                        // blank lines are skipped.
-                        if (cells[0].EndsWith("AM", StringComparison.InvariantCultureIgnoreCase) || (cells[0].EndsWith("PM", StringComparison.InvariantCultureIgnoreCase)))
-                        {
-                            WeatherDataSet.WeatherDataRow row;
-                            row = contentSet.WeatherData.NewWeatherDataRow();
-                            row.AirportCode = airportCode;
-                            row.DateTime = DateTime.Parse(String.Format(CultureInfo.InvariantCulture, "{0}/{1}/{2} {3}", actualDate.Month, actualDate.Day, actualDate.Year, cells[0]), CultureInfo.InvariantCulture);
-                            row.Temperature = Convert.ToSingle(cells[1], CultureInfo.InvariantCulture);
-                            row.DewPoint = Convert.ToSingle(cells[2], CultureInfo.InvariantCulture);
-                            // An empty or unparsable value leaves the column null, which the
-                            // null-aware WHERE clauses of the update and delete commands allow
-                            // for.
-                            try
+                            HttpWebRequest req;
+                            req = (HttpWebRequest)System.Net.WebRequest.Create(String.Format(CultureInfo.InvariantCulture, "http://www.wunderground.com/history/airport/{3}/{0}/{1}/{2}/DailyHistory.html?req_city=NA&req_state=NA&req_statename=NA&format=1", actualDate.Year, actualDate.Month, actualDate.Day, Uri.EscapeDataString(airportCode)));
+                            req.Timeout = 5000;
+                            using (HttpWebResponse response = (HttpWebResponse)req.GetResponse())
+                            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
                             {
-                                row.Humidity = Convert.ToSingle(cells[3], CultureInfo.InvariantCulture);
-                            }
-                            catch (Exception)
-                            {
-                                // note ignoring empty values
-                            }
-                            row.Pressure = Convert.ToSingle(cells[4], CultureInfo.InvariantCulture);
-                            row.Visiblity = Convert.ToSingle(cells[5], CultureInfo.InvariantCulture);
-                            row.WindDirection = cells[6];
-                            try
-                            {
-                                row.WindSpeed = Convert.ToSingle(cells[7], CultureInfo.InvariantCulture);
-                            }
-                            catch (Exception)
-                            {
-                                // note ignoring empty values
-                            }
-                            try
-                            {
-                                row.GustSpeed = Convert.ToSingle(cells[8], CultureInfo.InvariantCulture);
-                            }
-                            catch (Exception)
-                            {
-                                // note ignoring empty values
-                            }
-                            try
-                            {
-                                row.Precipitation = Convert.ToSingle(cells[9], CultureInfo.InvariantCulture);
-                            }
-                            catch (Exception)
-                            {
-                                // note ignoring empty values
-                            }
-                            row.Event = cells[10];
-                            row.Conditions = cells[11].Remove(cells[11].Length - 4, 4);
-                            try
-                            {
-                                // A row repeating a key already in contentSet is dropped.
-                                contentSet.WeatherData.Rows.Add(row);
-                            }
-                            catch (System.Data.ConstraintException)
-                            {
-                                // note ignoring duplicate rows
+                                lines = reader.ReadToEnd();
                             }
                         }
+                        catch (System.Net.WebException)
+                        {
+                            if (!triedAgain)
+                            {
+                                triedAgain = true;
+                                // Decrementing i and continuing repeats the same day exactly once. A
+                                // second failure skips that day and sets successful, so no new
+                                // full-update date is stored and the next run starts again from the
+                                // old one.
+                                i--;
+                                continue;
+                            }
+                            else
+                            {
+                                triedAgain = false;
+                                successful = true;
+                                continue;
+                            }
+                        }
+                        triedAgain = false;
+                        foreach (string line in lines.Split(new char[] { '\n' }))
+                        {
+                            string[] cells = line.Split(new char[] { ',' });
+                            // Only lines whose first cell ends in AM or PM are readings. Header and
+                            // blank lines are skipped.
+                            if (cells[0].EndsWith("AM", StringComparison.InvariantCultureIgnoreCase) || (cells[0].EndsWith("PM", StringComparison.InvariantCultureIgnoreCase)))
+                            {
+                                WeatherDataSet.WeatherDataRow row;
+                                row = contentSet.WeatherData.NewWeatherDataRow();
+                                row.AirportCode = airportCode;
+                                row.DateTime = DateTime.Parse(String.Format(CultureInfo.InvariantCulture, "{0}/{1}/{2} {3}", actualDate.Month, actualDate.Day, actualDate.Year, cells[0]), CultureInfo.InvariantCulture);
+                                row.Temperature = Convert.ToSingle(cells[1], CultureInfo.InvariantCulture);
+                                row.DewPoint = Convert.ToSingle(cells[2], CultureInfo.InvariantCulture);
+                                // An empty or unparsable value leaves the column null, which the
+                                // null-aware WHERE clauses of the update and delete commands allow
+                                // for.
+                                try
+                                {
+                                    row.Humidity = Convert.ToSingle(cells[3], CultureInfo.InvariantCulture);
+                                }
+                                catch (Exception)
+                                {
+                                    // note ignoring empty values
+                                }
+                                row.Pressure = Convert.ToSingle(cells[4], CultureInfo.InvariantCulture);
+                                row.Visiblity = Convert.ToSingle(cells[5], CultureInfo.InvariantCulture);
+                                row.WindDirection = cells[6];
+                                try
+                                {
+                                    row.WindSpeed = Convert.ToSingle(cells[7], CultureInfo.InvariantCulture);
+                                }
+                                catch (Exception)
+                                {
+                                    // note ignoring empty values
+                                }
+                                try
+                                {
+                                    row.GustSpeed = Convert.ToSingle(cells[8], CultureInfo.InvariantCulture);
+                                }
+                                catch (Exception)
+                                {
+                                    // note ignoring empty values
+                                }
+                                try
+                                {
+                                    row.Precipitation = Convert.ToSingle(cells[9], CultureInfo.InvariantCulture);
+                                }
+                                catch (Exception)
+                                {
+                                    // note ignoring empty values
+                                }
+                                row.Event = cells[10];
+                                row.Conditions = cells[11].Remove(cells[11].Length - 4, 4);
+                                try
+                                {
+                                    // A row repeating a key already in contentSet is dropped.
+                                    contentSet.WeatherData.Rows.Add(row);
+                                }
+                                catch (System.Data.ConstraintException)
+                                {
+                                    // note ignoring duplicate rows
+                                }
+                            }
+                        }
+                        // contentSet grows across days, but after a save its rows are no longer marked
+                        // as added. Each call therefore inserts only that day's new rows.
+                        this.Update(contentSet);
                     }
-                    // contentSet grows across days, but after a save its rows are no longer marked
-                    // as added. Each call therefore inserts only that day's new rows.
-                    this.Update(contentSet);
                 }
+                if (!successful)
+                {
+                    OleDbCommand oleDbUpdateAttempt = new OleDbCommand("delete from SuccessfulUpdate", this.oleDbConnection1);
+                    oleDbUpdateAttempt.ExecuteNonQuery();
+                    // Only one row is kept. The stored date is yesterday, so today, which is still
+                    // incomplete, is checked again on the next run.
+                    oleDbUpdateAttempt.CommandText = String.Format(CultureInfo.InvariantCulture, "insert into SuccessfulUpdate values (#{0}#, #{1}#)", updateDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), DateTime.Today.AddDays(-1).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+                    oleDbUpdateAttempt.ExecuteNonQuery();
+                }
+                return successful;
             }
-            if (!successful)
+            finally
             {
-                OleDbCommand oleDbUpdateAttempt = new OleDbCommand("delete from SuccessfulUpdate", this.oleDbConnection1);
-                oleDbUpdateAttempt.ExecuteNonQuery();
-                // Only one row is kept. The stored date is yesterday, so today, which is still
-                // incomplete, is checked again on the next run.
-                oleDbUpdateAttempt.CommandText = String.Format(CultureInfo.InvariantCulture, "insert into SuccessfulUpdate values (#{0}#, #{1}#)", updateDate.ToShortDateString(), DateTime.Today.AddDays(-1).ToShortDateString());
-                oleDbUpdateAttempt.ExecuteNonQuery();
+                // A failed run closes the connection and stops the progress dialog too.
+                this.oleDbConnection1.Close();
+                ProgressDialog.Instance().Stop();
+                ProgressDialog.Instance().ClearCancelCallback();
             }
-            this.oleDbConnection1.Close();
-            ProgressDialog.Instance().Stop();
-            ProgressDialog.Instance().ClearCancelCallback();
-            return successful;
         }
         #region LookupHelper
         public WeatherDataSet.WeatherDataRow LookupWeather(string airportCode, DateTime dateTime)
         {
             WeatherDataSet contentSet = new WeatherDataSet();
             // The window runs from the given time to 59 minutes later. For example, 14:30:00
-            // matches readings up to 15:29:00. Only the first matching row is returned.
-            OleDbDataAdapter weatherDataAdapter = new OleDbDataAdapter(String.Format(CultureInfo.InvariantCulture, "select * from WeatherData where AirportCode = ? and DateTime >= #{0}/{1}/{2} {3}:{4}:{5}# and DateTime <= #{0}/{1}/{2} {6}:{7}:{5}#", dateTime.Month, dateTime.Day, dateTime.Year, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.AddMinutes(59).Hour, dateTime.AddMinutes(59).Minute), this.oleDbConnection1);
+            // matches readings up to 15:29:00, and 23:30:00 up to 00:29:00 of the next day. Only
+            // the first matching row is returned.
+            DateTime windowEnd = dateTime.AddMinutes(59);
+            OleDbDataAdapter weatherDataAdapter = new OleDbDataAdapter(String.Format(CultureInfo.InvariantCulture, "select * from WeatherData where AirportCode = ? and DateTime >= #{0}/{1}/{2} {3}:{4}:{5}# and DateTime <= #{8}/{9}/{10} {6}:{7}:{5}#", dateTime.Month, dateTime.Day, dateTime.Year, dateTime.Hour, dateTime.Minute, dateTime.Second, windowEnd.Hour, windowEnd.Minute, windowEnd.Month, windowEnd.Day, windowEnd.Year), this.oleDbConnection1);
             weatherDataAdapter.SelectCommand.Parameters.AddWithValue("AirportCode", airportCode ?? string.Empty);
             weatherDataAdapter.Fill(contentSet, "WeatherData");
             if (contentSet.WeatherData.Rows.Count > 0)

@@ -245,12 +245,13 @@ namespace MapView.Tests
         {
             SilentImage.MainWindow window = App.Window;
             DateTime start = new DateTime(2020, 5, 1);
-            DateTime maxDate = DateTime.MinValue;
+            DateTime maxDate = DateTime.MinValue, opened = DateTime.MinValue;
             using (Dialogs dialogs = new Dialogs()
                 .Then<SetupWeatherDataDlg>(d => d.BeginInvoke(new Action(() =>
                 {
                     DateTimePicker picker = Dialogs.Find<DateTimePicker>(d).Single();
                     maxDate = picker.MaxDate;
+                    opened = picker.Value.Date;
                     picker.Value = start;
                     Dialogs.Find<Button>(d).Single(b => b.Text == "Find...").PerformClick();
                     Dialogs.Find<Button>(d).Single(b => b.Text == "OK").PerformClick();
@@ -271,6 +272,8 @@ namespace MapView.Tests
             {
                 using (SetupWeatherDataDlg setup = new SetupWeatherDataDlg())
                 {
+                    // A caller may preset today before showing the dialog.
+                    setup.StartDate = DateTime.Today.ToString("d", System.Globalization.CultureInfo.CurrentCulture);
                     Assert.Equal(DialogResult.OK, setup.ShowDialog(window));
                     Assert.Equal("DEN", setup.AirportCode);
                     Assert.Equal(start, DateTime.Parse(setup.StartDate, System.Globalization.CultureInfo.CurrentCulture));
@@ -280,7 +283,7 @@ namespace MapView.Tests
                 Assert.Contains(dialogs.Texts, t => t.Contains("could not be looked up"));
                 Assert.Contains(dialogs.Texts, t => t.Contains("Please find and choose an airport"));
             }
-            Assert.Equal(DateTime.Today, maxDate);
+            Assert.Equal(new[] { DateTime.Today, DateTime.Today }, new[] { maxDate, opened });
         }
 
         [Fact]
