@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using CalbemexData;
 using Microsoft.Web.WebView2.WinForms;
@@ -320,15 +322,15 @@ namespace MapView.Tests
 
         private static List<string> SendIn(string culture, WebView2 view, string action, string value)
         {
-            System.Globalization.CultureInfo before = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
             try
             {
                 return Send(view, action, value);
             }
             finally
             {
-                System.Threading.Thread.CurrentThread.CurrentCulture = before;
+                Thread.CurrentThread.CurrentCulture = before;
             }
         }
 
